@@ -233,7 +233,8 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
             int firstSelectedRowIndex = m_ioMonitorControl.GetFirstIndexOfSelectedItems();
             if (firstSelectedRowIndex >= 0)
             {
-                IMessage selectedMessage = m_messageCollection[firstSelectedRowIndex].Message;
+                // Rows are the displayed messages only, so the row maps to the N-th displayed one.
+                IMessage selectedMessage = m_messageCollection.GetDisplayedMessage(firstSelectedRowIndex).Message;
                 ContextHelpItem helpItem = null;
                 // Matching is a case-insensitive substring test; the first match wins, so the
                 // order of these tests matters. Both SICL sources use the same help file.
@@ -365,7 +366,7 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
             ofDialog.Title = IOMonitorStrings.DlgMsgOpenLogFile;
             // Starts in the folder of the configured log file, for example "C:\logs\io.log" gives
             // "C:\logs".
-            ofDialog.InitialDirectory = m_settings.LogFile.Substring(0, m_settings.LogFile.LastIndexOf("\\"));
+            ofDialog.InitialDirectory = Path.GetDirectoryName(m_settings.LogFile);
             // Puts the process current directory back after the dialog closes.
             ofDialog.RestoreDirectory = true;
             ofDialog.ValidateNames = true;
