@@ -186,6 +186,13 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
             }
         }
 
+        // Mono does not pass F1 on to the parent controls, so the lists hand it to this control's
+        // HelpRequested, where the owner handles it.
+        private void List_HelpRequested(object sender, HelpEventArgs hlpevent)
+        {
+            OnHelpRequested(hlpevent);
+        }
+
         // The sizes go back into the settings, which the form saves when it closes.
         private void Splitter_SplitterMoved(object sender, SplitterEventArgs e)
         {
@@ -212,6 +219,7 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
             m_messageListView.MultiSelect = true;
             SetListStyle(m_messageListView);
             m_messageListView.SelectedIndexChanged += new EventHandler(m_messageListView_SelectedIndexChanged);
+            m_messageListView.HelpRequested += new HelpEventHandler(List_HelpRequested);
             m_messageSplitter.Dock = DockStyle.Top;
             m_messageSplitter.SplitterMoved += new SplitterEventHandler(Splitter_SplitterMoved);
 
@@ -221,6 +229,7 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
             m_parameterListView.MultiSelect = false;
             SetListStyle(m_parameterListView);
             m_parameterListView.SelectedIndexChanged += new EventHandler(m_parameterListView_SelectedIndexChanged);
+            m_parameterListView.HelpRequested += new HelpEventHandler(List_HelpRequested);
             m_parameterSplitter.Dock = DockStyle.Left;
             m_parameterSplitter.SplitterMoved += new SplitterEventHandler(Splitter_SplitterMoved);
             m_titleLabel.Dock = DockStyle.Top;

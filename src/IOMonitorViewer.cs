@@ -672,6 +672,7 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
             this.m_ioMonitorControl.Load += new System.EventHandler(this.ioMonitorControl_Load);
             this.m_ioMonitorControl.SelectedParameterIndexChanged += new SelectedParameterIndexChangedEventHandler(this.m_ioMonitorControl_SelectedParameterChanged);
             this.m_ioMonitorControl.SelectedMessageIndexChanged += new SelectedMessageIndexChangedEventHandler(this.m_ioMonitorControl_SelectedMessageChanged);
+            this.m_ioMonitorControl.HelpRequested += new System.Windows.Forms.HelpEventHandler(this.ioMonitor_HelpRequested);
             // 
             // statusbar
             // 

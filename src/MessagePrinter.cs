@@ -11,6 +11,8 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
     /// </summary>
     public class MessagePrinter
     {
+        private const float PointsPerHundredthInch = 0.72F;
+
         private PrintDocument m_document;
         private int[] m_selectedRows;
         private MessageCollection m_messages;
@@ -53,13 +55,16 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
 
         private void Document_PrintPage(object sender, PrintPageEventArgs e)
         {
+            // Drawn in points, as Mono places printed text in points whatever the page unit; the
+            // margins are in hundredths of an inch.
+            e.Graphics.PageUnit = GraphicsUnit.Point;
             using (Font font = new Font(FontFamily.GenericMonospace, 9F))
             {
                 float lineHeight = font.GetHeight(e.Graphics);
-                float y = e.MarginBounds.Top;
-                while (m_nextLine < m_lines.Count && y + lineHeight <= e.MarginBounds.Bottom)
+                float y = e.MarginBounds.Top * PointsPerHundredthInch;
+                while (m_nextLine < m_lines.Count && y + lineHeight <= e.MarginBounds.Bottom * PointsPerHundredthInch)
                 {
-                    e.Graphics.DrawString(m_lines[m_nextLine], font, Brushes.Black, e.MarginBounds.Left, y);
+                    e.Graphics.DrawString(m_lines[m_nextLine], font, Brushes.Black, e.MarginBounds.Left * PointsPerHundredthInch, y);
                     y += lineHeight;
                     m_nextLine++;
                 }

@@ -166,9 +166,9 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing.Tests
             {
                 IOMonitorViewer viewer = TestSupport.OpenSample();
                 TestSupport.Call(viewer, "mnuHelpVisa_Click", viewer, EventArgs.Empty);
-                // The first row is the VisaCom message, not the hidden VISA message before it.
+                // F1 on the first row, the VisaCom message, not the hidden VISA message before it.
                 TestSupport.MessageList(viewer).Items[0].Selected = true;
-                viewer.ioMonitor_HelpRequested(viewer, new HelpEventArgs(Point.Empty));
+                TestSupport.Call(TestSupport.MessageList(viewer), "OnHelpRequested", new HelpEventArgs(Point.Empty));
                 TestSupport.AnswerDialogs(form =>
                 {
                     AboutBoxForm about = (AboutBoxForm)form;
