@@ -458,9 +458,13 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
 
         private bool ClearDisplay()
         {
-            // Returns true with nothing to clear so callers go ahead without a prompt.
+            // Returns true with nothing displayed so callers go ahead without a prompt; messages
+            // from hidden sources are still dropped so they do not mix with the next file.
             if (m_ioMonitorControl.IsMainListViewBlank)
+            {
+                m_messageCollection.Clear();
                 return true;
+            }
 
             if (m_settings.ConfirmClear)
             {
@@ -527,6 +531,7 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
                 if (!File.Exists(filePath))
                 {
                     MessageBox.Show(helpFileName + @" help file cannot be found.", IOMonitorStrings.HelpTitle, MessageBoxButtons.OK);
+                    return;
                 }
                 Help.ShowHelp(this, filePath);
             }

@@ -107,6 +107,11 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing.Tests
             TestSupport.Field<IOMonitorSettings>(viewer, "m_settings").ConfirmClear = false;
             Assert.Empty(TestSupport.AnswerDialogs(form => form.Close(), () => TestSupport.Call(viewer, "ClearDisplay")));
             Assert.Empty(TestSupport.MessageList(viewer).Items);
+
+            // With every row hidden the messages still go, so none mixes with the next file.
+            TestSupport.Call(viewer, "LoadFromFile", TestSupport.WriteFile(TestSupport.SampleLog.Replace("Agilent", "Other")));
+            TestSupport.Call(viewer, "ClearDisplay");
+            Assert.Equal(0, TestSupport.Field<MessageCollection>(viewer, "m_messageCollection").Count);
         }
 
         [Fact]
