@@ -57,7 +57,7 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
         internal static extern int FindWindow(string lpClassName, string lpWindowName);
 
         [DllImport("user32.dll", CharSet = CharSet.Auto)]
-        internal static extern int GetLastActivePopup(int hwndOwnder);
+        internal static extern int GetLastActivePopup(int hwndOwner);
 
         [DllImport("user32.dll", CharSet = CharSet.Auto)]
         internal static extern int BringWindowToTop(int hwnd);
@@ -200,7 +200,7 @@ namespace Agilent.TMFramework.InstrumentIO.Tracing
                 {
                     if (display)
                     {
-                        ListViewItem lvItem = ((IMessage)args.Message).GetListViewItem();
+                        ListViewItem lvItem = args.Message.GetListViewItem();
                         m_ioMonitorControl.InsertIntoListView(lvItem, (args.Message.ReturnCode != 0), args.Message.IsMerged);
                     }
                 }
